@@ -113,7 +113,7 @@ static class Utils
                 {
                     // The manifest stream is read fully here, before the archive stream is closed.
                     XPathDocument xpdoc = new XPathDocument(WMAppManifest);
-                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("标题   ", String.Empty);
+                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("Title", String.Empty);
                 }
             }
         }
@@ -131,7 +131,7 @@ static class Utils
                 using (Stream WMAppManifest = zip.GetFileStream(WMAppManifestFile))
                 {
                     XPathDocument xpdoc = new XPathDocument(WMAppManifest);
-                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("版本     ", String.Empty);
+                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("Version", String.Empty);
                 }
             }
         }
@@ -148,7 +148,7 @@ static class Utils
                 using (Stream WMAppManifest = zip.GetFileStream(WMAppManifestFile))
                 {
                     XPathDocument xpdoc = new XPathDocument(WMAppManifest);
-                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("作者    ", String.Empty);
+                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("Author", String.Empty);
                 }
             }
         }
@@ -165,7 +165,7 @@ static class Utils
                 using (Stream WMAppManifest = zip.GetFileStream(WMAppManifestFile))
                 {
                     XPathDocument xpdoc = new XPathDocument(WMAppManifest);
-                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("说明         ", String.Empty);
+                    return xpdoc.CreateNavigator().SelectSingleNode(AppNode).GetAttribute("Description", String.Empty);
                 }
             }
         }
@@ -456,6 +456,7 @@ static class Utils
 
         ushort compressMethod;
         long dataPosition;
+        uint compressedSize;
 
         ZipArchiveFile() { }
 
@@ -481,9 +482,9 @@ static class Utils
             switch (compressMethod)
             {
                 case 0:
-                    // Stored entries hand back the archive stream itself, positioned at the data;
-                    // reading past the entry's size runs into the next header.
-                    return zipStream;
+                    // Stored entries are read out up to their compressed size, so a reader stops at
+                    // the end of the entry.
+                    return new MemoryStream(new BinaryReader(zipStream).ReadBytes((int)compressedSize));
                 case 8:
                     // The DeflateStream wraps the archive stream, so the caller must keep the
                     // archive stream open while reading it.
@@ -525,6 +526,7 @@ static class Utils
             // Entry data begins straight after the name and extra field, whose lengths were just
             // read.
             file.dataPosition = reader.BaseStream.Position;
+            file.compressedSize = compressedSize;
 
             // Skips the compressed data so the stream sits on the next header; this depends on the
             // header carrying the real compressed size.
