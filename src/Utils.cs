@@ -520,7 +520,7 @@ static class Utils
             uint unCompressedSize = reader.ReadUInt32();
             ushort fileNameLength = reader.ReadUInt16();
             ushort extraFieldLength = reader.ReadUInt16();
-            file.Name = new string(reader.ReadChars(fileNameLength));
+            file.Name = System.Text.Encoding.UTF8.GetString(reader.ReadBytes(fileNameLength));
             byte[] extraField = reader.ReadBytes(extraFieldLength);
 
             // Entry data begins straight after the name and extra field, whose lengths were just
