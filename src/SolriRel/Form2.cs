@@ -55,31 +55,27 @@ namespace SolriRel
         {
             for (int i = 0; i < packages.Count; i++)
             {
-                int index = i;
-                Guid? guid = Utils.GetXapGuid(packages[index]);
+                Guid? guid = Utils.GetXapGuid(packages[i]);
                 if (guid == null)
                 {
-                    ShowResult(index, "Not a valid package.");
+                    ShowResult(i, "Not a valid package.");
                     continue;
                 }
-                Utils.DeployArguments args = new Utils.DeployArguments(device, guid.Value, Utils.ExtractIconFile(packages[index]), packages[index], delegate(Exception ex)
-                {
-                    ShowResult(index, ex == null ? "Installed." : ex.Message);
-                });
-                Exception error = null;
+                string icon = Utils.ExtractIconFile(packages[i]);
+                string result = "Installed.";
                 try
                 {
-                    Utils.MultiInstallApplication(args.DeviceInfo, args.Guid, "NormalApp", args.Icon, args.Xap);
+                    Utils.MultiInstallApplication(device, guid.Value, "NormalApp", icon, packages[i]);
                 }
                 catch (Exception ex)
                 {
-                    error = ex;
+                    result = ex.Message;
                 }
-                if (args.Icon != null)
+                if (icon != null)
                 {
-                    File.Delete(args.Icon);
+                    File.Delete(icon);
                 }
-                args.OnComplete(error);
+                ShowResult(i, result);
             }
             BeginInvoke((MethodInvoker)delegate
             {

@@ -113,10 +113,9 @@ namespace Microsoft.SmartDevice.Connectivity
         /// </summary>
         public RemoteApplication InstallApplication(Guid productId, Guid instanceId, string genre, string iconPath, string xapPath)
         {
-            byte[] xap = File.ReadAllBytes(xapPath);
             string appFolder = Path.Combine(folder, productId.ToString());
             Directory.CreateDirectory(appFolder);
-            File.WriteAllBytes(Path.Combine(appFolder, "Application.xap"), xap);
+            File.Copy(xapPath, Path.Combine(appFolder, "Application.xap"), true);
             File.Copy(iconPath, Path.Combine(appFolder, "ApplicationIcon.png"), true);
             return new RemoteApplication(appFolder);
         }

@@ -113,18 +113,19 @@ namespace SolriRel.Tests
             {
                 stream.Write(data, 0, data.Length);
             }
+            byte[] packedData = packed.ToArray();
             writer.Write(0x04034b50);
             writer.Write((ushort)20);
             writer.Write((ushort)0);
             writer.Write((ushort)(stored ? 0 : 8));
             writer.Write(0);
             writer.Write(0);
-            writer.Write(packed.ToArray().Length);
+            writer.Write(packedData.Length);
             writer.Write(data.Length);
             writer.Write((ushort)name.Length);
             writer.Write((ushort)0);
             writer.Write(Encoding.ASCII.GetBytes(name));
-            writer.Write(packed.ToArray());
+            writer.Write(packedData);
         }
     }
 }
