@@ -287,10 +287,10 @@ static class Utils
         private string _DeviceName;
         private string _PlatformId;
 
-        internal DeviceInfo(string platformId, string deviceid, string deviceName)
+        internal DeviceInfo(string platformId, string deviceId, string deviceName)
         {
             PlatformId = platformId;
-            DeviceId = deviceid;
+            DeviceId = deviceId;
             DeviceName = deviceName;
         }
 
@@ -509,12 +509,12 @@ static class Utils
 
             ZipArchiveFile file = new ZipArchiveFile();
 
-            ushort versionMadeBy = reader.ReadUInt16(); //2 bytes
             ushort versionNeeded = reader.ReadUInt16(); //2 bytes
+            ushort generalPurposeFlags = reader.ReadUInt16(); //2 bytes
 
             file.compressMethod = reader.ReadUInt16(); //2 bytes
             ushort modificationTime = reader.ReadUInt16();
-            ushort ModificationDate = reader.ReadUInt16();
+            ushort modificationDate = reader.ReadUInt16();
             uint crc32 = reader.ReadUInt32();
             uint compressedSize = reader.ReadUInt32();
             uint unCompressedSize = reader.ReadUInt32();
