@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Xml.XPath;
 
 static class Utils
@@ -379,7 +378,7 @@ static class Utils
         private DeviceInfo _DeviceInfo;
         private Guid _Guid;
         private string _Icon;
-        private DeployArguments.OnCompleteAction _OnComplete;
+        private OnCompleteAction _OnComplete;
         private string _Xap;
         internal delegate void OnCompleteAction(Exception ex);
         internal DeployArguments(DeviceInfo deviceInfo, Guid guid, string icon, string xap, OnCompleteAction onComplete)
@@ -425,7 +424,7 @@ static class Utils
             }
 
         }
-        internal DeployArguments.OnCompleteAction OnComplete
+        internal OnCompleteAction OnComplete
         {
             get
             {
